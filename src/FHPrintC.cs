@@ -29,7 +29,7 @@ namespace RENVAREX.CuextReport.BusinessLogic
                 string tempTable = self.GetTempTable + "FH";
                 FHPrintGet dal = new FHPrintGet();
 
-                dal.GetFHRepotPrint(dbBase, self.Params, tempTable, starttime, endtime);
+                dal.GetFHReportPrint(dbBase, self.Params, tempTable, starttime, endtime);
                 DbObject parm = new DbObject();
                 parm.Add("main_table", tempTable);
                 // Only the temp table name is returned; the slip rows stay in that table for the

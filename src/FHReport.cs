@@ -22,12 +22,12 @@ namespace RENVAREX.CuextReport.BusinessLogic
             using (DbReport dbBase = self.GetDbReport())
             {
                 var result = new CloudDataEntity();
-                var dal = new FHGatdate();
+                var dal = new FHGetData();
                 // The columns are fixed and have no size columns, so they can be built without any
                 // query.
                 result.MessageInfo = JsonHelper.ModelToJson(GetFields());
                 var tableNameParams =self.GetTempTable;
-                result.Data = JsonHelper.ModelToJson(dal.GetFHRepot(dbBase, self.Params, tableNameParams));
+                result.Data = JsonHelper.ModelToJson(dal.GetFHReport(dbBase, self.Params, tableNameParams));
                 return result;
             }
         }

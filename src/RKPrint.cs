@@ -26,11 +26,11 @@ namespace RENVAREX.CuextReport.BusinessLogic
                 string endtime = idstr.Split(',')[1];                                             
                 string tempTable = self.GetTempTable + "RK";
                 string tempTable1 = self.GetTempTable;
-                RKPrintDate dal = new RKPrintDate();
+                RKPrintData dal = new RKPrintData();
 
                 // Both the base temp table and the RK-suffixed one are passed in; only the
                 // suffixed name is returned as the main table.
-                dal.GetRepotRK(dbBase, self.Params, tempTable1, tempTable, starttime, endtime);
+                dal.GetReportRK(dbBase, self.Params, tempTable1, tempTable, starttime, endtime);
                 DbObject parm = new DbObject();
                 parm.Add("main_table", tempTable);
                 result.Data = JsonHelper.ModelToJson(parm);

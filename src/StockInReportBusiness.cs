@@ -31,7 +31,7 @@ namespace RENVAREX.CuextReport.BusinessLogic
                 var sizes = dal.Sizes(dbBase, self.Params);
                 result.MessageInfo = JsonHelper.ModelToJson(GetFields(sizes));
                 var tableNameParams = self.GetTempTable;
-                result.Data = JsonHelper.ModelToJson(dal.GetRepot(dbBase, self.Params, tableNameParams, sizes));
+                result.Data = JsonHelper.ModelToJson(dal.GetReport(dbBase, self.Params, tableNameParams, sizes));
                 return result;
             }
         }

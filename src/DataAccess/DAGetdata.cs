@@ -22,7 +22,7 @@ namespace RENVAREX.CuextReport.DataAccess
         /// <summary>
         /// 按款式、颜色汇总的入库数量，尺码列名为小写的 sizeid
         /// </summary>
-        public List<DbObject> GetRepot(DbBase dbBase, Dictionary<string, ApiParam> Params, string tableName, DbObject sizes)
+        public List<DbObject> GetReport(DbBase dbBase, Dictionary<string, ApiParam> Params, string tableName, DbObject sizes)
         {
             var parameters = Dates(Params["starttime"].Value, Params["endtime"].Value);
             dbBase.Execute($"CREATE TEMP TABLE {tableName} AS SELECT * FROM indepot WHERE billdate BETWEEN @starttime AND @endtime", parameters);

@@ -11,9 +11,9 @@ namespace RENVAREX.CuextReport.DataAccess
         /// <summary>
         /// 把发货报表写入表 tempTable（非临时表，供打印读取）
         /// </summary>
-        public void GetFHRepotPrint(DbBase dbBase, Dictionary<string, ApiParam> Params, string tempTable, string starttime, string endtime)
+        public void GetFHReportPrint(DbBase dbBase, Dictionary<string, ApiParam> Params, string tempTable, string starttime, string endtime)
         {
-            dbBase.Execute($"CREATE TABLE {tempTable} AS {FHGatdate.ReportSelect}", DAGetdata.Dates(starttime, endtime));
+            dbBase.Execute($"CREATE TABLE {tempTable} AS {FHGetData.ReportSelect}", DAGetdata.Dates(starttime, endtime));
         }
     }
 }

@@ -6,7 +6,7 @@ namespace RENVAREX.CuextReport.DataAccess
     /// <summary>
     /// 发货报表数据，按发货地、收货地汇总
     /// </summary>
-    public class FHGatdate
+    public class FHGetData
     {
         /// <summary>
         /// 发货报表与固定发货单共用的查询，日期参数 @starttime、@endtime（含两端）
@@ -18,7 +18,7 @@ namespace RENVAREX.CuextReport.DataAccess
         /// <summary>
         /// 发货报表，先写入临时表再读出
         /// </summary>
-        public List<DbObject> GetFHRepot(DbBase dbBase, Dictionary<string, ApiParam> Params, string tableName)
+        public List<DbObject> GetFHReport(DbBase dbBase, Dictionary<string, ApiParam> Params, string tableName)
         {
             dbBase.Execute($"CREATE TEMP TABLE {tableName} AS {ReportSelect}", DAGetdata.Dates(Params["starttime"].Value, Params["endtime"].Value));
             return dbBase.Query($"SELECT * FROM {tableName} ORDER BY 序号", null);
