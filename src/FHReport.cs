@@ -26,8 +26,7 @@ namespace RENVAREX.CuextReport.BusinessLogic
                 // The columns are fixed and have no size columns, so they can be built without any
                 // query.
                 result.MessageInfo = JsonHelper.ModelToJson(GetFields());
-                var tableNameParams =self.GetTempTable;
-                result.Data = JsonHelper.ModelToJson(dal.GetFHReport(dbBase, self.Params, tableNameParams));
+                result.Data = JsonHelper.ModelToJson(dal.GetFHReport(dbBase, self.Params, self.GetTempTable));
                 return result;
             }
         }

@@ -30,8 +30,7 @@ namespace RENVAREX.CuextReport.BusinessLogic
                 // size columns match the data fields one to one.
                 var sizes = dal.Sizes(dbBase, self.Params);
                 result.MessageInfo = JsonHelper.ModelToJson(GetFields(sizes));
-                var tableNameParams = self.GetTempTable;
-                result.Data = JsonHelper.ModelToJson(dal.GetReport(dbBase, self.Params, tableNameParams, sizes));
+                result.Data = JsonHelper.ModelToJson(dal.GetReport(dbBase, self.Params, self.GetTempTable, sizes));
                 return result;
             }
         }
@@ -63,8 +62,8 @@ namespace RENVAREX.CuextReport.BusinessLogic
             {
                 list.Insert(++index, new DevGridViewColumns
                 {
-                    FieldName = $"{size.GetString("sizeid").ToLower()}",
-                    Caption = $"{size.GetString("sizeid")}",
+                    FieldName = size.GetString("sizeid").ToLower(),
+                    Caption = size.GetString("sizeid"),
                     Visible = true,
                     Width = 80,
                     SummaryItem = SummaryItem.Sum
