@@ -53,12 +53,12 @@ namespace RENVAREX.CuextReport.BusinessLogic
             });
 
             //动态插入尺码列
-            var sizedbar = sizes.GetArray("list");
+            var sizeList = sizes.GetArray("list");
             // Index 4 is the colorname column; each size column goes in right after it, so sizes
             // keep their list order and sit before nums and j_price. With three sizes they take
             // positions 5, 6 and 7.
             int index = 4;
-            foreach (DbObject size in sizedbar)
+            foreach (DbObject size in sizeList)
             {
                 list.Insert(++index, new DevGridViewColumns
                 {
