@@ -10,6 +10,11 @@ namespace RENVAREX.CuextReport.DataAccess
     public class DAGetdata
     {
         /// <summary>
+        /// 入库报表与固定入库单共用的期间入库行，日期参数 @starttime、@endtime（含两端）
+        /// </summary>
+        internal const string PeriodLines = "SELECT * FROM indepot WHERE billdate BETWEEN @starttime AND @endtime";
+
+        /// <summary>
         /// 期间内入库的尺码，list 中每个尺码一项（sizeid）
         /// </summary>
         public DbObject Sizes(DbBase dbBase, Dictionary<string, ApiParam> Params)
@@ -25,7 +30,7 @@ namespace RENVAREX.CuextReport.DataAccess
         public List<DbObject> GetReport(DbBase dbBase, Dictionary<string, ApiParam> Params, string tableName, DbObject sizes)
         {
             var parameters = Dates(Params["starttime"].Value, Params["endtime"].Value);
-            dbBase.Execute($"CREATE TEMP TABLE {tableName} AS SELECT * FROM indepot WHERE billdate BETWEEN @starttime AND @endtime", parameters);
+            dbBase.Execute($"CREATE TEMP TABLE {tableName} AS {PeriodLines}", parameters);
             var sql = new StringBuilder("SELECT row_number() OVER (ORDER BY i.styleid, i.colorid) AS id, i.styleid, s.style_name, i.colorid, c.colorname");
             var sizelist = sizes.GetArray("list");
             for (int i = 0; i < sizelist.Count; i++)

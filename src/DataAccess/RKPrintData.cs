@@ -13,7 +13,7 @@ namespace RENVAREX.CuextReport.DataAccess
         /// </summary>
         public void GetReportRK(DbBase dbBase, Dictionary<string, ApiParam> Params, string tempTable1, string tempTable, string starttime, string endtime)
         {
-            dbBase.Execute($"CREATE TEMP TABLE {tempTable1} AS SELECT * FROM indepot WHERE billdate BETWEEN @starttime AND @endtime", DAGetdata.Dates(starttime, endtime));
+            dbBase.Execute($"CREATE TEMP TABLE {tempTable1} AS {DAGetdata.PeriodLines}", DAGetdata.Dates(starttime, endtime));
             dbBase.Execute($"CREATE TABLE {tempTable} AS SELECT row_number() OVER (ORDER BY i.styleid, i.colorid, i.sizeid) AS id, i.styleid, s.style_name, i.colorid, c.colorname, i.sizeid, SUM(i.nums) AS nums, s.j_price"
                 + $" FROM {tempTable1} i LEFT JOIN style s ON s.styleid = i.styleid LEFT JOIN color c ON c.colorid = i.colorid GROUP BY i.styleid, i.colorid, i.sizeid ORDER BY i.styleid, i.colorid, i.sizeid", null);
         }
